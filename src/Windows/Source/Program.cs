@@ -4,6 +4,7 @@ using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Net.NetworkInformation;
+using System.Net.Sockets;
 using System.Threading.Tasks;
 using System.Windows.Forms;
 
@@ -24,7 +25,7 @@ namespace FarmWorldHub
             })) return;
 
             var update = new Update(
-                remotePath: @"https://firebasestorage.googleapis.com/v0/b/your-project-id.appspot.com/o/farmworld%2F{0}?alt=media",
+                remotePath: Environment.GetEnvironmentVariable("FARMWORLD_REMOTE_PATH") ?? @"https://firebasestorage.googleapis.com/v0/b/your-project-id.appspot.com/o/farmworld%2F{0}?alt=media",
                 updateFile: "farmworld.zip",
                 dataFolder: "Data");
 
@@ -55,7 +56,7 @@ namespace FarmWorldHub
                         {
                             return (target.host, target.name, await ping.SendPingAsync(target.host));
                         }
-                        catch (PingException)
+                        catch (Exception ex) when (ex is PingException || ex is SocketException)
                         {
                             return (target.host, target.name, (PingReply)null);
                         }

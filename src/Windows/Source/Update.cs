@@ -1,4 +1,5 @@
 using System;
+using System.Diagnostics;
 using System.IO;
 using System.IO.Compression;
 using System.Net;
@@ -8,7 +9,7 @@ namespace FarmWorldHub
 {
     public class Update
     {
-        public const string LocalPath = @".\";
+        public const string LocalPath = ".";
         public const string ExeName = "startup";
         public const string VersionFile = "version.txt";
 
@@ -68,6 +69,9 @@ namespace FarmWorldHub
                 onProgressChanged?.Invoke(this, null);
 
                 await Task.Run(() => ZipFile.ExtractToDirectory(GetLocal(UpdateFile), GetLocal(DataFolder)));
+
+                if (Environment.OSVersion.Platform == PlatformID.Unix)
+                    Process.Start("chmod", $"+x \"{GetExePath()}\"").WaitForExit();
 
                 File.Delete(GetLocal(UpdateFile));
 

@@ -45,7 +45,7 @@ namespace FarmWorldHub
             // 
             this.table.ColumnCount = 1;
             this.table.ColumnStyles.Add(new System.Windows.Forms.ColumnStyle(System.Windows.Forms.SizeType.Absolute, 224F));
-            this.table.Controls.Add(this.picture, 1, 0);
+            this.table.Controls.Add(this.picture, 0, 0);
             this.table.Controls.Add(this.progress, 0, 1);
             this.table.Controls.Add(this.label, 0, 2);
             this.table.Dock = System.Windows.Forms.DockStyle.Fill;
