@@ -1,10 +1,11 @@
 using System;
+using System.Collections.Concurrent;
 using System.Diagnostics;
 using System.IO;
 using System.IO.Compression;
 using System.Net;
 using System.Net.Sockets;
-using System.Threading.Tasks;
+using System.Threading;
 using System.Windows.Forms;
 using Xunit;
 
@@ -17,6 +18,19 @@ namespace FarmWorldHub.Tests
         readonly string _folder = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
         readonly HttpListener _storage;
         readonly Update _update;
+
+        // Under Mono, WinForms hands every form's awaits to the thread that ran the first form, so all forms run on one thread.
+        static readonly BlockingCollection<Action> _formThread = new BlockingCollection<Action>();
+
+        static UpdateTests() =>
+            new Thread(() => { foreach (var action in _formThread.GetConsumingEnumerable()) action(); }) { IsBackground = true }.Start();
+
+        static bool RunForm(Form form)
+        {
+            var closed = new ManualResetEventSlim();
+            _formThread.Add(() => { Application.Run(form); closed.Set(); });
+            return closed.Wait(TimeSpan.FromMinutes(1));
+        }
 
         public UpdateTests()
         {
@@ -63,6 +77,15 @@ namespace FarmWorldHub.Tests
         }
 
         [Fact]
+        public void FailedDownloadsKeepTheInstalledVersion()
+        {
+            File.WriteAllText("Data/version.txt", "1");
+            Assert.False(_update.CheckForUpdate(out _));
+            Assert.True(RunForm(new UpdateForm(_update, 1700000000)));
+            Assert.Equal("1", File.ReadAllText("Data/version.txt"));
+        }
+
+        [Fact]
         public void UpdateReplacesDataThenTheGameStarts()
         {
             File.WriteAllText("Data/old.txt", "old");
@@ -78,7 +101,7 @@ namespace FarmWorldHub.Tests
 
             Assert.True(_update.CheckForUpdate(out long newVersion));
             Assert.Equal(1700000000, newVersion);
-            Assert.True(Task.Run(() => Application.Run(new UpdateForm(_update, newVersion))).Wait(TimeSpan.FromMinutes(1)));
+            Assert.True(RunForm(new UpdateForm(_update, newVersion)));
 
             Assert.Equal("game", File.ReadAllText("Data/game.dat"));
             Assert.Equal("1700000000", File.ReadAllText("Data/version.txt"));

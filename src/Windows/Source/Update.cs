@@ -49,7 +49,15 @@ namespace FarmWorldHub
         {
             using (var wc = new WebClient())
             {
-                return long.TryParse(wc.DownloadString(GetRemote(VersionFile)), out remoteVersion) && remoteVersion > GetCurrentVersion();
+                try
+                {
+                    return long.TryParse(wc.DownloadString(GetRemote(VersionFile)), out remoteVersion) && remoteVersion > GetCurrentVersion();
+                }
+                catch (WebException)
+                {
+                    remoteVersion = 0;
+                    return false;
+                }
             }
         }
 

@@ -1,4 +1,5 @@
 using System;
+using System.Net;
 using System.Net.NetworkInformation;
 using System.Windows.Forms;
 using VelveRia;
@@ -19,20 +20,27 @@ namespace FarmWorldHub
 
         async void Main_Load(object f, EventArgs e)
         {
-            await _update.UpdateNow(_newVersion, (_, progress) =>
+            try
             {
-                if(progress is null)
+                await _update.UpdateNow(_newVersion, (_, progress) =>
                 {
-                    // extracting
-                    this.progress.Value = 100;
-                    label.Text = "Applying update...";
-                }
-                else
-                {
-                    this.progress.Value = progress.ProgressPercentage;
-                    label.Text = $"Downloading update {DateTimeOffset.FromUnixTimeSeconds(_newVersion)}...\n\nReceived {HumanReadable.Size(progress.BytesReceived)} out of {HumanReadable.Size(progress.TotalBytesToReceive)}";
-                }
-            });
+                    if(progress is null)
+                    {
+                        // extracting
+                        this.progress.Value = 100;
+                        label.Text = "Applying update...";
+                    }
+                    else
+                    {
+                        this.progress.Value = progress.ProgressPercentage;
+                        label.Text = $"Downloading update {DateTimeOffset.FromUnixTimeSeconds(_newVersion)}...\n\nReceived {HumanReadable.Size(progress.BytesReceived)} out of {HumanReadable.Size(progress.TotalBytesToReceive)}";
+                    }
+                });
+            }
+            catch (WebException)
+            {
+                // the installed version starts
+            }
             Close();
         }
     }
