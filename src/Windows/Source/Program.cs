@@ -54,14 +54,14 @@ namespace FarmWorldHub
                     {
                         try
                         {
-                            return (target.host, target.name, await ping.SendPingAsync(target.host));
+                            return (target.host, target.name, reply: await ping.SendPingAsync(target.host));
                         }
                         catch (Exception ex) when (ex is PingException || ex is SocketException)
                         {
-                            return (target.host, target.name, (PingReply)null);
+                            return (target.host, target.name, reply: (PingReply)null);
                         }
                     }
-                }))).Result.Where(r => r.Item3 == null || r.Item3.Status != IPStatus.Success).Select(f => (f.Item1, f.Item2)).ToList();
+                }))).Result.Where(r => r.reply == null || r.reply.Status != IPStatus.Success).Select(r => (r.host, r.name)).ToList();
 
                 if (!targets.Any())
                     return true; // all good
@@ -69,7 +69,7 @@ namespace FarmWorldHub
                 {
                     var result = MessageBox.Show("The following required services could not be reached:\n\n" +
                         string.Join("\n",
-                        targets.Select(t => t.Item2).ToArray())
+                        targets.Select(t => t.name).ToArray())
                         + "\n\nVerify your internet connection and your firewall settings."
                         , "BriroRen World Hub - Network error", MessageBoxButtons.RetryCancel, MessageBoxIcon.Hand);
 
