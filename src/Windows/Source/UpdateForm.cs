@@ -18,7 +18,7 @@ namespace FarmWorldHub
             InitializeComponent();
         }
 
-        async void Main_Load(object f, EventArgs e)
+        async void Main_Load(object sender, EventArgs e)
         {
             try
             {
